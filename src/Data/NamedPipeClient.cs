@@ -135,7 +135,17 @@ namespace Mirilix.Stapler.Data
             {
                 // Read returns 0 when the server has closed, so the loop sleeps and tries again
                 // instead of spinning.
-                int iBytesRead = m_oPipeStream.Read( oReadBuffer, 0, BUFFER_SIZE );
+                int iBytesRead;
+                try
+                {
+                    iBytesRead = m_oPipeStream.Read( oReadBuffer, 0, BUFFER_SIZE );
+                }
+                catch (Exception)
+                {
+                    // Mono leaves the stream non-blocking after Connect(timeout), so an empty pipe
+                    // throws instead of waiting; after Disconnect the stream is gone.
+                    iBytesRead = 0;
+                }
 
                 if (iBytesRead == 0)
                 {
