@@ -1097,7 +1097,7 @@ namespace Mirilix.Stapler.UI
 
             List<string> resolutionList = new List<string>();
             // A missing key leaves the resolution list empty.
-            Mirilix.SDK.IBBRegistryKey regkey = Mirilix.SDK.BBRegistryFactory.GetRegistry().LocalMachine.OpenSubKey("software\\Mirilix Software\\" + UtilitiesFactory.Worker.GetBrand().ProductYear + "\\\\Brewery\\\\v45\\\\imageresolutions");
+            Mirilix.SDK.IBBRegistryKey regkey = Mirilix.SDK.BBRegistryFactory.GetRegistry().LocalMachine.OpenSubKey("software\\Mirilix Software\\" + UtilitiesFactory.Worker.GetBrand().ProductYear + "\\Brewery\\v45\\imageresolutions");
             if (regkey != null)
             {
                 resolutionList.AddRange(regkey.GetValueNames());
