@@ -230,6 +230,8 @@ namespace Mirilix.Stapler
         /// </summary>
         internal void Staple(StaplerForm pStapler, EventList<IJob> pJobs, bool pWait)
         {
+            // One run at a time: a staple asked for while another runs waits for it.
+            WaitForRun();
             DataHash check = PreProcess(pJobs);
             Dictionary<string, List<string>> errors = (Dictionary<string, List<string>>)check.Get(StaplerConstants.CONVERTER_UTILITY_BAD_JOBS);
             if (errors.Count > 0)
@@ -279,7 +281,15 @@ namespace Mirilix.Stapler
             worker.Name = "Stapler Worker Thread";
             worker.Start(new StaplerDaemonStruct(pStapler, run));
 
-            while (pWait && m_bStapling)
+            if (pWait)
+            {
+                WaitForRun();
+            }
+        }
+
+        private void WaitForRun()
+        {
+            while (m_bStapling)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);

@@ -131,7 +131,8 @@ namespace Mirilix.Stapler.Tests
             settings.SetString("UseLastFolder", "1", SettingsKeyEnu.CUPrinter);
             settings.SetString("SaveAsFolder", Folder, SettingsKeyEnu.CUPrinter);
             settings.SetString("DefaultFileType", ".pdf", SettingsKeyEnu.CUPrinter);
-            CodeHolder = new ConverterUtility();
+            CodeHolder = new Program().ConverterUtility;
+            CodeHolder.RegisterConverters();
         }
 
         /// <summary>
@@ -144,7 +145,7 @@ namespace Mirilix.Stapler.Tests
             return stapler;
         }
 
-        protected string Pdf(string pName, int pPages, int pWidth = 600, string pOwnerPassword = null)
+        protected string Pdf(string pName, int pPages, int pWidth = 600, string pOwnerPassword = null, string pUserPassword = null)
         {
             string path = Path.Combine(Folder, pName);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -157,6 +158,10 @@ namespace Mirilix.Stapler.Tests
                 if (pOwnerPassword != null)
                 {
                     document.SecuritySettings.OwnerPassword = pOwnerPassword;
+                }
+                if (pUserPassword != null)
+                {
+                    document.SecuritySettings.UserPassword = pUserPassword;
                 }
                 document.Save(path);
             }
@@ -176,6 +181,16 @@ namespace Mirilix.Stapler.Tests
         protected static PdfDocument Read(string pPath)
         {
             return PdfSharp.Pdf.IO.PdfReader.Open(pPath, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
+        }
+
+        /// <summary>
+        /// Lets the window run until its staples and queued files are done.
+        /// </summary>
+        internal static void Finish(StaplerForm pStapler)
+        {
+            while (pStapler.RunQueuedJob())
+            {
+            }
         }
 
         public void Dispose()

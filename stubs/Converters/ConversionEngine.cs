@@ -141,12 +141,15 @@ namespace Mirilix.Converters
                     }
                     using (input)
                     {
-                        if (input.SecuritySettings.IsEncrypted)
+                        // PDFsharp drops the encryption of a file it opens with no password, so
+                        // the file itself is asked whether it names an /Encrypt dictionary.
+                        if (File.ReadAllText(piece, System.Text.Encoding.GetEncoding(28591)).Contains("/Encrypt"))
                         {
                             pJob.LastError = "SecureFileError";
                             continue;
                         }
-                        if (input.AcroForm != null && input.AcroForm.Elements.ContainsKey("/XFA"))
+                        PdfDictionary form = input.Internals.Catalog.Elements.GetDictionary("/AcroForm");
+                        if (form != null && form.Elements.ContainsKey("/XFA"))
                         {
                             pJob.LastError = "XFAError";
                             continue;

@@ -1,8 +1,9 @@
 // Stand-in for the PDF printer driver, which hands printed files to Stapler in printer mode
 // ("Stapler.exe ProcessBBPrint"). It serves the pipes BBPrintPipeOut<user> (written here) and
 // BBPrintPipeIn<user> (read here), spools each given file as a .psb with its .mxb job file,
-// announces each as "filename=<.mxb>" ended by a NUL, prints every message that comes back, and
-// sends "quit" once Stapler reports "stapler idle" (unless --no-quit).
+// announces each as "filename=<.mxb>" ended by a NUL (the next one once Stapler reports
+// "stapler idle", since Stapler's reader takes one message a read), prints every message that
+// comes back, and sends "quit" after the last "stapler idle" (unless --no-quit).
 //
 // Usage: mono PrinterDriver.exe [--no-quit] <output folder> <file>...
 using System;
@@ -10,7 +11,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
 using System.Text;
-using System.Threading;
 using System.Xml;
 
 namespace Mirilix.PrinterDriver
@@ -48,11 +48,10 @@ namespace Mirilix.PrinterDriver
                 fromStapler.WaitForConnection();
                 Console.WriteLine("connected");
 
-                for (int i = first + 1; i < args.Length; i++)
+                int next = first + 1;
+                if (next < args.Length)
                 {
-                    Send(toStapler, "filename=" + Spool(args[i], outputFolder));
-                    // One message a read: the reader takes a message up to its NUL.
-                    Thread.Sleep(300);
+                    Send(toStapler, "filename=" + Spool(args[next++], outputFolder));
                 }
 
                 DateTime end = DateTime.Now + pTimeout;
@@ -71,7 +70,11 @@ namespace Mirilix.PrinterDriver
                     {
                         break;
                     }
-                    if (message.Contains("stapler idle") && sendQuit)
+                    if (message.Contains("stapler idle") && next < args.Length)
+                    {
+                        Send(toStapler, "filename=" + Spool(args[next++], outputFolder));
+                    }
+                    else if (message.Contains("stapler idle") && sendQuit)
                     {
                         Send(toStapler, "quit");
                     }
