@@ -783,7 +783,19 @@ namespace Mirilix.Stapler
                 // A per-user named mutex detects whether another Stapler instance is already
                 // running for this user. It is held for the whole run.
                 using (new Mutex(false, APPLICATION_NAME + StaplerForm.GetUserName(), out created))
+                using (FileStream oInstanceLock = new FileStream(Path.Combine(Path.GetTempPath(), APPLICATION_NAME + StaplerForm.GetUserName() + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
                 {
+                    // Mono keeps a named mutex inside its process, so a lock on a per-user file
+                    // tells a second process as well; the lock ends with the process.
+                    try
+                    {
+                        oInstanceLock.Lock(0, 1);
+                    }
+                    catch (IOException)
+                    {
+                        created = false;
+                    }
+
                     Program stpl = new Program();
                     stpl.Run(args, created);
                 }
