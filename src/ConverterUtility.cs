@@ -271,6 +271,10 @@ namespace Mirilix.Stapler
 
             m_bCancel = false;
             m_bStapling = true;
+            if (m_oProgress != null)
+            {
+                m_oProgress.Dispose();
+            }
             m_oProgress = new StaplerProgress();
             m_oProgress.OnCancel += delegate { m_bCancel = true; };
             m_oProgress.StartingJob(run.Count);

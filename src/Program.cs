@@ -3,8 +3,6 @@ namespace Mirilix.Stapler
     using Mirilix.Brewery;
     using Mirilix.Converters;
     using Mirilix.Converters.Logger;
-    using Mirilix.Core.Utilities;
-    using Mirilix.Core.Utilities.Brand;
     using Mirilix.Core.Utilities.Dependencies;
     using Mirilix.Core.Utilities.Interop;
     using Mirilix.Core.Utilities.Redline;

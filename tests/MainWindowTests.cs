@@ -48,12 +48,15 @@ namespace Mirilix.Stapler.Tests
             string a = Pdf("a.pdf", 2), b = Pdf("b.pdf", 3);
             Pdf(@"tree/x.pdf", 1);
             Pdf(@"tree/sub/y.pdf", 1);
-            using (new DialogScript(Wizard(w => w.OutputFile = "both"), Wizard(w => w.OnePerDocument = true)))
+            using (new DialogScript(Wizard(w => w.OutputFile = "both"), Wizard(w => w.OnePerDocument = true, "buttonCreateFile")))
             {
                 Assert.True(stapler.ShowWizard(new[] { a, b }));
                 Assert.True(stapler.ShowWizard(new[] { Path.Combine(Folder, "tree") }));
             }
+            Finish(stapler);
             Assert.Equal(new[] { "both.pdf", "x.pdf; y.pdf" }, Rows(stapler));
+            Assert.True(File.Exists(Path.Combine(Folder, "x.pdf")) && File.Exists(Path.Combine(Folder, "y.pdf")));
+            Assert.False(File.Exists(Path.Combine(Folder, "both.pdf")));
             Assert.Equal(new[] { a, b }, stapler.Jobs[0].SubJobs.Select(s => s.InputFileName));
 
             Press(stapler, "toolStripButtonUp", 1);
@@ -63,6 +66,30 @@ namespace Mirilix.Stapler.Tests
             Press(stapler, "toolStripButtonDelete");
             Assert.Equal(new[] { "both.pdf" }, Rows(stapler));
             stapler.Close();
+        }
+
+        [Fact]
+        public void WizardSortsReordersAndDeletesItsFiles()
+        {
+            StaplerForm stapler = NewMainWindow();
+            string c = Pdf("c.pdf", 1), b = Pdf("b.pdf", 1), a = Pdf("a.pdf", 1);
+            List<string> sorted = null, moved = null, left = null;
+            using (new DialogScript(Wizard(w =>
+            {
+                Ui.Get<ToolStripMenuItem>(w, "byFileToolStripMenuItem").PerformClick();
+                sorted = w.Paths;
+                Ui.Get<ListView>(w, "listView").Items[2].Selected = true;
+                Ui.Click(w, "buttonUp");
+                moved = w.Paths;
+                Ui.Click(w, "buttonDelete");
+                left = w.Paths;
+            }, "buttonCancel")))
+            {
+                Assert.False(stapler.ShowWizard(new[] { c, b, a }));
+            }
+            Assert.Equal(new[] { "a.pdf", "b.pdf", "c.pdf" }, sorted.Select(Path.GetFileName));
+            Assert.Equal(new[] { "a.pdf", "c.pdf", "b.pdf" }, moved.Select(Path.GetFileName));
+            Assert.Equal(new[] { "a.pdf", "b.pdf" }, left.Select(Path.GetFileName));
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using Mirilix.SDK;
 using DepFact = Mirilix.Core.Utilities.Dependencies;
-using Mirilix.Converters;
 
 namespace Mirilix.Stapler.Data
 {

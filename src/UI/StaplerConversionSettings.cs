@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mirilix.SDK;
 using Mirilix.DataStructures.Management;
 
 namespace Mirilix.Stapler.UI

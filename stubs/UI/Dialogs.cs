@@ -3,6 +3,7 @@
 // list view sorter, over plain Windows Forms.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
@@ -139,10 +140,16 @@ namespace Mirilix.Core.Utilities.UI.ListViewEx
 {
     /// <summary>
     /// While Enabled, compares rows by the text of column ColumnIndex (the date column by the
-    /// DateTime in its Tag); otherwise it keeps the rows in their order.
+    /// DateTime in its Tag); otherwise it keeps the rows in the order they had before the sort.
     /// </summary>
     public class ListViewItemSorterA : IComparer
     {
+        private static readonly FieldInfo s_oItemList = typeof(ListView.ListViewItemCollection).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+        private static readonly FieldInfo s_oListVersion = typeof(ArrayList).GetField("_version", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        private Dictionary<ListViewItem, int> m_oPositions;
+        private object m_oPositionsVersion;
+
         public int ColumnIndex { get; set; }
         public bool Enabled { get; set; }
 
@@ -152,7 +159,7 @@ namespace Mirilix.Core.Utilities.UI.ListViewEx
             ListViewItem b = (ListViewItem)y;
             if (!Enabled)
             {
-                return a.Index.CompareTo(b.Index);
+                return Position(a).CompareTo(Position(b));
             }
             ListViewItem.ListViewSubItem subA = a.SubItems[ColumnIndex];
             ListViewItem.ListViewSubItem subB = b.SubItems[ColumnIndex];
@@ -161,6 +168,31 @@ namespace Mirilix.Core.Utilities.UI.ListViewEx
                 return ((DateTime)subA.Tag).CompareTo((DateTime)subB.Tag);
             }
             return string.Compare(subA.Text, subB.Text, StringComparison.CurrentCultureIgnoreCase);
+        }
+
+        /// <summary>
+        /// The row's place before the sort. Mono sorts the list again after every insert, with an
+        /// unstable sort, so the places are read once per change of the list (its version) at the
+        /// first comparison, before anything has moved.
+        /// </summary>
+        private int Position(ListViewItem pItem)
+        {
+            ArrayList items = pItem.ListView == null || s_oItemList == null ? null : s_oItemList.GetValue(pItem.ListView.Items) as ArrayList;
+            if (items == null || s_oListVersion == null)
+            {
+                return pItem.Index;
+            }
+            object version = s_oListVersion.GetValue(items);
+            if (m_oPositions == null || !version.Equals(m_oPositionsVersion) || !m_oPositions.ContainsKey(pItem))
+            {
+                m_oPositions = new Dictionary<ListViewItem, int>();
+                for (int i = 0; i < items.Count; i++)
+                {
+                    m_oPositions[(ListViewItem)items[i]] = i;
+                }
+                m_oPositionsVersion = version;
+            }
+            return m_oPositions[pItem];
         }
     }
 }
