@@ -136,19 +136,21 @@ namespace Mirilix.Stapler.Tests
         }
 
         [Fact]
-        public void RedlineEmptyUnsupportedAndSecuredFilesGiveTheirMessages()
+        public void RedlineEmptyUnsupportedSecuredAndXfaFilesGiveTheirMessages()
         {
             string empty = Path.Combine(Folder, "empty.pdf");
             File.WriteAllText(empty, string.Empty);
             string text = Path.Combine(Folder, "notes.txt");
             File.WriteAllText(text, "notes");
             string secured = Pdf(@"in/secured.pdf", 1, pOwnerPassword: "owner");
-            using (DialogScript script = new DialogScript(Ui.Answer(DialogResult.OK), Ui.Answer(DialogResult.OK), PageSetupOk, Ui.Answer(DialogResult.OK)))
+            string xfa = Pdf(@"in/form.pdf", 1, pXfa: true);
+            using (DialogScript script = new DialogScript(Ui.Answer(DialogResult.OK), Ui.Answer(DialogResult.OK), PageSetupOk, Ui.Answer(DialogResult.OK), PageSetupOk, Ui.Answer(DialogResult.OK)))
             {
                 Program.ProcessArguments(new[] { ListFile("0", empty) }, null, CodeHolder, true);
                 Program.ProcessArguments(new[] { ListFile("0", text) }, null, CodeHolder, true);
                 Program.ProcessArguments(new[] { ListFile("0", secured) }, null, CodeHolder, true);
-                Assert.Equal(new[] { CoreLoc.Translated.StrErrEmptyFile, CoreLoc.Translated.StrErrInvalidFileTypes, "SubConfigurationForm", string.Format(CoreLoc.Translated.StrSecureSingleFileError, "secured.pdf") }, script.Shown);
+                Program.ProcessArguments(new[] { ListFile("0", xfa) }, null, CodeHolder, true);
+                Assert.Equal(new[] { CoreLoc.Translated.StrErrEmptyFile, CoreLoc.Translated.StrErrInvalidFileTypes, "SubConfigurationForm", string.Format(CoreLoc.Translated.StrSecureSingleFileError, "secured.pdf"), "SubConfigurationForm", CoreLoc.Translated.StrXFAFileError }, script.Shown);
             }
         }
 

@@ -145,7 +145,7 @@ namespace Mirilix.Stapler.Tests
             return stapler;
         }
 
-        protected string Pdf(string pName, int pPages, int pWidth = 600, string pOwnerPassword = null, string pUserPassword = null)
+        protected string Pdf(string pName, int pPages, int pWidth = 600, string pOwnerPassword = null, string pUserPassword = null, bool pXfa = false)
         {
             string path = Path.Combine(Folder, pName);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -158,6 +158,12 @@ namespace Mirilix.Stapler.Tests
                 if (pOwnerPassword != null)
                 {
                     document.SecuritySettings.OwnerPassword = pOwnerPassword;
+                }
+                if (pXfa)
+                {
+                    PdfDictionary form = new PdfDictionary(document);
+                    form.Elements["/XFA"] = new PdfArray(document);
+                    document.Internals.Catalog.Elements["/AcroForm"] = form;
                 }
                 if (pUserPassword != null)
                 {
