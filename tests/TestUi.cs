@@ -55,11 +55,6 @@ namespace Mirilix.Stapler.Tests
             return text != null ? (string)text.GetValue(pForm) : pForm.GetType().Name;
         }
 
-        public int Pending
-        {
-            get { return m_oSteps.Count; }
-        }
-
         public void Dispose()
         {
             m_oTimer.Dispose();

@@ -267,7 +267,6 @@ namespace Mirilix.Stapler.UI
                 options.BlendAlpha = form.BlendAlpha;
                 pJob.JobOptions = options;
             }
-            RefreshJobs();
             return true;
         }
 

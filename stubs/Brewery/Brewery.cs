@@ -67,8 +67,6 @@ namespace Mirilix.Brewery
     public interface IConverter : IDisposable
     {
         string Name { get; }
-        bool SupportsInputType(string type);
-        bool SupportsOutputType(string type);
         bool PreConvert(string inputFileName, string outputFileName, IJob job, int subJobIndex);
         bool DoConvert();
         System.Collections.Generic.List<string> PostConvert();

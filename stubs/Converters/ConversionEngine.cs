@@ -214,28 +214,26 @@ namespace Mirilix.Converters
     /// </summary>
     public class PdfConverterFactory : IConverterFactory
     {
+        private readonly string m_sName;
+        private readonly bool m_bImage;
         private readonly string[] m_oTypes;
-        private readonly Func<IConverter> m_oCreate;
 
         /// <param name="pName">the converter's name, as the progress window shows it</param>
         /// <param name="pProductName">the application named in the wizard's list</param>
         /// <param name="pImage">true: each image becomes a page; false: a stand-in page</param>
         public PdfConverterFactory(string pName, string pProductName, bool pImage, params string[] pTypes)
         {
-            Name = pName;
+            m_sName = pName;
+            m_bImage = pImage;
             ProductName = pProductName;
             m_oTypes = pTypes;
-            m_oCreate = () => new PdfConverter(pName, pImage);
         }
 
-        public string Name { get; }
         public string ProductName { get; }
         public int Priority { get { return 10; } }
-        public int ConvertTimeout { get; set; } = 900000;
-        public IConverter CreateConverter() { return m_oCreate(); }
+        public IConverter CreateConverter() { return new PdfConverter(m_sName, m_bImage); }
         public bool SupportsInputType(string type) { return m_oTypes.Contains(type); }
         public bool SupportsOutputType(string type) { return type == "pdf"; }
-        public List<string> InputTypes() { return m_oTypes.ToList(); }
         public List<string> OutputTypes() { return new List<string> { "pdf" }; }
     }
 
@@ -252,8 +250,6 @@ namespace Mirilix.Converters
         }
 
         public string Name { get; }
-        public bool SupportsInputType(string type) { return true; }
-        public bool SupportsOutputType(string type) { return type == "pdf"; }
 
         public bool PreConvert(string inputFileName, string outputFileName, IJob job, int subJobIndex)
         {

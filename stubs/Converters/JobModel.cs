@@ -92,12 +92,13 @@ namespace Mirilix.Converters
 
     public class SingleConversion : ISubJob
     {
+        /// <summary>
+        /// A subjob is made for its job; the stand-in keeps no link back.
+        /// </summary>
         public SingleConversion(IJob pParent)
         {
-            Parent = pParent;
         }
 
-        public IJob Parent { get; }
         public string OriginalFileName { get; set; }
         public string InputFileName { get; set; }
         public string InputFileType { get; set; }
@@ -120,14 +121,11 @@ namespace Mirilix.Converters
     /// </summary>
     public interface IConverterFactory
     {
-        string Name { get; }
         string ProductName { get; }
         int Priority { get; }
-        int ConvertTimeout { get; set; }
         IConverter CreateConverter();
         bool SupportsInputType(string type);
         bool SupportsOutputType(string type);
-        List<string> InputTypes();
         List<string> OutputTypes();
     }
 }
