@@ -140,7 +140,7 @@ namespace Mirilix.Stapler
             job.Overwrite = settings.GetBool("OverrideOutput", true) ? 1 : 0;
             foreach (string path in pFiles)
             {
-                string[] files = Directory.Exists(path) ? Directory.GetFiles(path, "*.*", SearchOption.AllDirectories) : new string[] { path };
+                List<string> files = Directory.Exists(path) ? GetFolderFiles(path) : new List<string> { path };
                 foreach (string file in files)
                 {
                     if (SupportsInputFile(file))
@@ -153,6 +153,33 @@ namespace Mirilix.Stapler
                 }
             }
             return job;
+        }
+
+        /// <summary>
+        /// The files of a folder and its subfolders, each folder's own files before its
+        /// subfolders'; a folder that may not be read is skipped.
+        /// </summary>
+        internal static List<string> GetFolderFiles(string pFolder)
+        {
+            List<string> files = new List<string>();
+            Queue<string> folders = new Queue<string>();
+            folders.Enqueue(pFolder);
+            while (folders.Count > 0)
+            {
+                string folder = folders.Dequeue();
+                try
+                {
+                    files.AddRange(Directory.GetFiles(folder));
+                    foreach (string subFolder in Directory.GetDirectories(folder))
+                    {
+                        folders.Enqueue(subFolder);
+                    }
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
+            }
+            return files;
         }
 
         /// <summary>

@@ -275,8 +275,11 @@ namespace Mirilix.Stapler
                     else if (tBatch == 0)
                     {
                         IJob job = ch.ListToJob(tFilesToConvert);
-                        job.IsRedlineConversion = true;
-                        // Adds the job before the null check, so a null job reaches AddJob.
+                        if (job != null)
+                        {
+                            job.IsRedlineConversion = true;
+                        }
+                        // Adds the job before the null check; AddJob ignores a null job.
                         stapler.AddJob(job); // after ListToJob, because that could fail and crashes when there is no grid
                         if (job != null && ShowConfigScreen(job, stapler))
                         {
@@ -284,11 +287,11 @@ namespace Mirilix.Stapler
                         }
                         // LastError is examined after Staple so that XFA and secure-file failures
                         // get their own messages.
-                        if (job.LastError == "XFAError")
+                        if (job?.LastError == "XFAError")
                         {
                             ErrorDialog.Show(CoreLoc.Translated.StrXFAFileError);
                         }
-                        else if (job.LastError == "SecureFileError")
+                        else if (job?.LastError == "SecureFileError")
                         {
                             if (tFilesToConvert.Count == 1)
                             {
@@ -353,9 +356,8 @@ namespace Mirilix.Stapler
         }
 
         /// <summary>
-        /// The flags are never reset. After the first unsupported or empty line, every later line
-        /// is skipped as well. Only one error dialog is shown, and the empty-file message takes
-        /// priority.
+        /// Unsupported and empty lines are skipped and the others added. Only one error dialog is
+        /// shown, and the empty-file message takes priority.
         /// </summary>
         private static void AddFiles(StreamReader pStreamReader, ref List<string> pFiles)
         {
@@ -368,18 +370,21 @@ namespace Mirilix.Stapler
             while (!pStreamReader.EndOfStream)
             {
                 string strFile = pStreamReader.ReadLine();
+                bool bAddFile = true;
 
                 if (!m_oConverterUtility.SupportsInputFile(strFile))
                 {
                     bUnsupportedFileFormat = true;
+                    bAddFile = false;
                 }
 
                 if (m_oConverterUtility.IsFileEmpty(strFile))
                 {
                     bEmptyFile = true;
+                    bAddFile = false;
                 }
 
-                if (!bUnsupportedFileFormat && !bEmptyFile)
+                if (bAddFile)
                 {
                     pFiles.Add(strFile);
                 }

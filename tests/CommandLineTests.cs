@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Pipes;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -70,6 +72,28 @@ namespace Mirilix.Stapler.Tests
             Assert.Equal(new[] { "stapler idle", "stapler idle" }, driver.Result);
             Assert.Equal(1, Read(Path.Combine(output, "first.pdf")).PageCount);
             Assert.Equal(1, Read(Path.Combine(output, "second.pdf")).PageCount);
+        }
+
+        [Fact]
+        public void PipeReaderDeliversALongMessageAndTheOneAfterItWhole()
+        {
+            string name = "StaplerTestPipe" + Guid.NewGuid().ToString("N");
+            string announcement = "filename=" + Path.Combine(Folder, new string('x', 200) + ".mxb");
+            List<string> received = new List<string>();
+            using (NamedPipeServerStream driver = new NamedPipeServerStream(name, PipeDirection.Out))
+            {
+                NamedPipeClient pipeIn = new NamedPipeClient(name, PipeDirection.In, 20);
+                pipeIn.SetMessageReceivedDelegate(message => { lock (received) received.Add(message); });
+                Task<bool> connect = Task.Run(() => pipeIn.Connect());
+                driver.WaitForConnection();
+                Assert.True(connect.Result);
+                byte[] bytes = Encoding.Unicode.GetBytes(announcement + "\0quit\0");
+                driver.Write(bytes, 0, bytes.Length);
+                driver.Flush();
+                Ui.WaitFor(() => { lock (received) return received.Count >= 2; }, 5000);
+                pipeIn.Disconnect();
+            }
+            Assert.Equal(new[] { announcement, "quit" }, received);
         }
 
         [Fact]

@@ -95,6 +95,15 @@ namespace Mirilix.Stapler.Tests
 
             Assert.False(progress.Visible);
             Assert.False(File.Exists(Path.Combine(Folder, "images.pdf")));
+
+            // An update after the end of a run keeps the bar full.
+            progress.StartingJob(1);
+            progress.NextJob();
+            progress.SubJobCount(1);
+            progress.ConverterName("ImageConverter");
+            progress.EndingJob();
+            progress.EndingJob();
+            Assert.Equal(10000, Ui.Get<ProgressBar>(progress, "progressBar1").Value);
         }
 
         [Fact]

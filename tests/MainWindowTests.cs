@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Mirilix.Brewery;
 using Mirilix.Converters;
+using Mirilix.Core.Utilities;
 using Mirilix.Plugin.Localization;
 using Mirilix.SDK;
 using Mirilix.Stapler.Data;
@@ -98,6 +99,8 @@ namespace Mirilix.Stapler.Tests
             StaplerForm stapler = NewMainWindow();
             IJob job = CodeHolder.ListToJob(new List<string> { Pdf("a.pdf", 1), Pdf("b.pdf", 1) });
             stapler.AddJob(job);
+            job.Layouts.Add("Layout1");
+            job.SubJobs[0].SetList.Add(new SetStruct { name = "name", value = "value", plugin = "plugin", restore = true });
             string bsx = Path.Combine(Folder, "jobs.bsx");
             JobSaver.SaveJobs(bsx, stapler.Jobs);
 
@@ -108,6 +111,9 @@ namespace Mirilix.Stapler.Tests
             }
             Assert.Equal(job.SubJobs.Select(s => s.InputFileName), opened.SubJobs.Select(s => s.InputFileName));
             Assert.Equal(job.OutputFileName, opened.OutputFileName);
+            Assert.Equal(job.SubJobs.Select(s => s.InputFileType), opened.SubJobs.Select(s => s.InputFileType));
+            Assert.Equal(job.Layouts, opened.Layouts);
+            Assert.Equal(job.SubJobs[0].SetList, opened.SubJobs[0].SetList);
 
             string bad = Path.Combine(Folder, "bad.bsx");
             File.WriteAllText(bad, "not a job list");
@@ -149,7 +155,7 @@ namespace Mirilix.Stapler.Tests
             string projectsShown = null;
             List<string> paths = null;
             string outputFolder = null;
-            bool custom = false;
+            bool custom = false, sourceFolder = false;
             using (new DialogScript(
                 form =>
                 {
@@ -159,17 +165,22 @@ namespace Mirilix.Stapler.Tests
                     Ui.Click(form, "buttonOK");
                 },
                 form => { autoSortShown = Ui.Get<CheckBox>(form, "checkBoxAutoSort").Checked; projectsShown = Ui.Get<TextBox>(form, "textBoxProjectsFolder").Text; Ui.Click(form, "buttonCancel"); },
-                Wizard(w => { paths = w.Paths; outputFolder = w.OutputFolder; custom = w.CustomOutputFolder; }, "buttonCancel")))
+                Wizard(w => { paths = w.Paths; outputFolder = w.OutputFolder; custom = w.CustomOutputFolder; }, "buttonCancel"),
+                form => { Ui.Get<RadioButton>(form, "radioButtonSourceFolder").Checked = true; Ui.Click(form, "buttonOK"); },
+                Wizard(w => sourceFolder = !w.CustomOutputFolder, "buttonCancel")))
             {
                 stapler.ShowSettings(null);
                 stapler.ShowSettings(null);
                 stapler.AddFilesToNewJob(new[] { b, a });
+                stapler.ShowSettings(null);
+                stapler.AddFilesToNewJob(new[] { a });
             }
             Assert.False(autoSortShown);
             Assert.Equal(projects, projectsShown);
             Assert.Equal(new[] { b, a }, paths);
             Assert.True(custom);
             Assert.Equal(projects, outputFolder);
+            Assert.True(sourceFolder);
         }
 
         [Fact]

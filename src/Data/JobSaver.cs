@@ -60,7 +60,6 @@ namespace Mirilix.Stapler.Data
             writer.WriteElementString( "ColorDepth", job.ColorDepth.ToString() );
             writer.WriteElementString( "OpenOutputFileAfter", job.OpenOutputFileAfter.ToString() );
             writer.WriteElementString( "DeleteTempPS", job.DeleteTempPS.ToString() );
-            // Layouts are written but the loader has no case for Layout, so they are not restored.
             foreach( string layout in job.Layouts )
             {
                 writer.WriteElementString( "Layout", layout );
@@ -102,8 +101,6 @@ namespace Mirilix.Stapler.Data
             }
             writer.WriteEndElement();
             SaveJobOptions( subJob.JobOptions, writer );
-            // Set entries are written but the loader has no case for Set, so they are not
-            // restored.
             foreach( SetStruct s in subJob.SetList )
             {
                 writer.WriteStartElement( "Set" );
@@ -192,6 +189,9 @@ namespace Mirilix.Stapler.Data
                     case "DeleteTempPS":
                         ij.DeleteTempPS = bool.Parse( node.InnerText );
                         break;
+                    case "Layout":
+                        ij.Layouts.Add( node.InnerText );
+                        break;
                     case "Overwrite":
                         ij.Overwrite = int.Parse(node.InnerText);
                         break;
@@ -230,6 +230,9 @@ namespace Mirilix.Stapler.Data
                     case "InputFileName":
                         isj.InputFileName = node.InnerText;
                         break;
+                    case "InputFileType":
+                        isj.InputFileType = node.InnerText;
+                        break;
                     case "ExeName":
                         isj.ExeName = node.InnerText;
                         break;
@@ -265,6 +268,14 @@ namespace Mirilix.Stapler.Data
                         {
                             isj.Stamps.Add( OpenStamp( stampnode ) );
                         }
+                        break;
+                    case "Set":
+                        SetStruct set = new SetStruct();
+                        set.name = node["name"].InnerText;
+                        set.value = node["value"].InnerText;
+                        set.plugin = node["plugin"].InnerText;
+                        set.restore = bool.Parse( node["restore"].InnerText );
+                        isj.SetList.Add( set );
                         break;
                 }
             }

@@ -105,6 +105,8 @@ namespace Mirilix.Stapler.Data
             {
                 ThreadStart oThreadStart = new ThreadStart( Read );
                 Thread oReadThread = new Thread( oThreadStart );
+                // A background thread, so the process can still exit when Disconnect is not called.
+                oReadThread.IsBackground = true;
                 oReadThread.Start( );
             }
 
@@ -130,6 +132,8 @@ namespace Mirilix.Stapler.Data
         {
             byte[ ] oReadBuffer = new byte[ BUFFER_SIZE ];
             UnicodeEncoding oUnicodeEncoding = new UnicodeEncoding( );
+            // Holds the text read so far that has not yet reached its null character.
+            StringBuilder oReceived = new StringBuilder( );
 
             while (m_bRead)
             {
@@ -154,22 +158,24 @@ namespace Mirilix.Stapler.Data
                 }
                 else
                 {
-                    // Decodes the whole buffer, including bytes left from earlier reads past
-                    // iBytesRead.
-                    string sMessage = oUnicodeEncoding.GetString( oReadBuffer );
+                    // Decodes only the bytes of this read and adds them to the text not yet
+                    // delivered.
+                    oReceived.Append( oUnicodeEncoding.GetString( oReadBuffer, 0, iBytesRead ) );
+                    string sMessage = oReceived.ToString( );
 
                     // Get the index of the null character
                     int iNullCharIndex = sMessage.IndexOf( '\0' );
 
                     // If a null character was found, it means we reached the end of the string we were sent.
-                    // So, remove all the characters after the null characters
-                    if (iNullCharIndex > -1)
+                    // Each message up to a null character is delivered; the rest waits for more reads.
+                    while (iNullCharIndex > -1)
                     {
-                        // Remove the null characters and everything after it
-                        sMessage = sMessage.Substring( 0, iNullCharIndex );
-                        // A chunk with no null character is never delivered, so senders must end
-                        // each message with one.
-                        m_oMessageReceivedDelegate( sMessage );
+                        oReceived.Remove( 0, iNullCharIndex + 1 );
+                        // A message with no null character yet is kept until one arrives, so
+                        // senders must end each message with one.
+                        m_oMessageReceivedDelegate( sMessage.Substring( 0, iNullCharIndex ) );
+                        sMessage = oReceived.ToString( );
+                        iNullCharIndex = sMessage.IndexOf( '\0' );
                     }
                 }
             }

@@ -160,12 +160,12 @@ namespace Mirilix.Stapler.Data
 
 		public string GetString(string key, string defaultValue)
 		{
-			return Get(key,defaultValue) as string;
+			return Get(key,defaultValue)?.ToString();
 		}
 
 		public string GetString(string key, string defaultValue, SettingsKeyEnu location)
 		{
-			return Get(key, defaultValue, location) as string;
+			return Get(key, defaultValue, location)?.ToString();
 		}
 
 		public void SetString(string key, string value)

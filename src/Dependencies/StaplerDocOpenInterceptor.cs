@@ -31,7 +31,7 @@ namespace Mirilix.Stapler.Dependencies
             ADMSDocument lCheckedOutMasterDocument = TargetObject.DMSDocument as ADMSDocument;
             if (null != lCheckedOutMasterDocument)
             {
-                string lMasterPath = DMSManager.GetURI(lCheckedOutMasterDocument.RemoteFilePath);
+                string lMasterPath = DMSManager.Get().GetURI(lCheckedOutMasterDocument.RemoteFilePath);
                 // Only a document whose DMS source is an ADMSDocument gets this second check,
                 // against its resolved remote URI, lowercased the same way.
                 if (!string.IsNullOrEmpty(lMasterPath) && lMasterPath.ToLower() == pFilenameKey) return true;

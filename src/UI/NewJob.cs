@@ -281,14 +281,21 @@ namespace Mirilix.Stapler.UI
             while (dirs.Count > 0)
             {
                 string d = dirs.Dequeue();
-                // sync is false here so the buttons are refreshed once, after all folders.
-                AddFilesWithError(Directory.GetFiles(d), false);
-                if (recurse)
+                try
                 {
-                    foreach (string subD in Directory.GetDirectories(d))
+                    // sync is false here so the buttons are refreshed once, after all folders.
+                    AddFilesWithError(Directory.GetFiles(d), false);
+                    if (recurse)
                     {
-                        dirs.Enqueue(subD);
+                        foreach (string subD in Directory.GetDirectories(d))
+                        {
+                            dirs.Enqueue(subD);
+                        }
                     }
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    // A folder that may not be read is skipped; the others are still added.
                 }
             }
             if (sync)
@@ -333,7 +340,7 @@ namespace Mirilix.Stapler.UI
                 bool hadError = true;
                 if (Directory.Exists(path))
                 {
-                    var fileList = Directory.GetFiles(path, "*.*", SearchOption.AllDirectories);
+                    var fileList = ConverterUtility.GetFolderFiles(path);
 
                     foreach (var file in fileList)
                     {
@@ -977,24 +984,18 @@ namespace Mirilix.Stapler.UI
             comboBoxType.Items.AddRange(m_oStapler.SupportedOutputFileTypes.ToArray());
             if (comboBoxType.Items.Count > 0)
             {
-                // The stored type carries a leading dot: ".pdf" becomes "pdf". The fallbacks below
-                // run only if assigning SelectedItem throws.
+                // The stored type carries a leading dot: ".pdf" becomes "pdf". A type that is not
+                // in the list selects nothing, so "pdf" and then the first type are tried.
                 string def = StaplerForm.Settings.GetString("DefaultFileType", ".pdf", Stapler.Data.SettingsKeyEnu.CUPrinter).Substring(1);
 
-                try
+                comboBoxType.SelectedItem = def;
+                if (comboBoxType.SelectedIndex < 0)
                 {
-                    comboBoxType.SelectedItem = def;
+                    comboBoxType.SelectedItem = "pdf";
                 }
-                catch
+                if (comboBoxType.SelectedIndex < 0)
                 {
-                    try
-                    {
-                        comboBoxType.SelectedItem = "pdf";
-                    }
-                    catch
-                    {
-                        comboBoxType.SelectedItem = 0;
-                    }
+                    comboBoxType.SelectedIndex = 0;
                 }
 
             }
@@ -1021,9 +1022,12 @@ namespace Mirilix.Stapler.UI
                     radioButtonSourceFileFolder.Checked = true;
                 }
             }
-            // Setting this text raises textBoxCustomOutputFolder_TextChanged when the text
-            // changes. That handler checks the custom-folder radio whenever the text is non-empty.
+            // Setting this text would raise textBoxCustomOutputFolder_TextChanged, which checks the
+            // custom-folder radio whenever the text is non-empty, so the choice above is kept by
+            // setting it without the handler.
+            textBoxCustomOutputFolder.TextChanged -= textBoxCustomOutputFolder_TextChanged;
             textBoxCustomOutputFolder.Text = initialFolder;
+            textBoxCustomOutputFolder.TextChanged += textBoxCustomOutputFolder_TextChanged;
 
             // WinExplorerCombine forces single output whatever the saved setting is.
             bool helperSingleOut = StaplerForm.Settings.GetBool("SingleOutputDirectory", false) || m_oStapler.WinExplorerCombine;
@@ -1080,9 +1084,10 @@ namespace Mirilix.Stapler.UI
         private void buttonCreateFile_Click(object sender, EventArgs e)
         {
             // CreateFile reports this button to the caller. OK's validation still applies, and
-            // DialogResult becomes OK only if it passes.
+            // DialogResult becomes OK only if it passes; otherwise CreateFile is cleared again.
             m_bCreateFile = true;
             buttonOk_Click(sender, e);
+            m_bCreateFile = (this.DialogResult == DialogResult.OK);
         }
 
         private void buttonAdvanced_Click(object sender, EventArgs e)
@@ -1146,6 +1151,7 @@ namespace Mirilix.Stapler.UI
                 {
                 }
             }
+            form.Dispose();
         }
 
 

@@ -98,6 +98,8 @@ namespace Mirilix.Stapler.UI
         internal void EndingJob()
         {
             this.currentJob = this.totalJobs;
+            this.currentSubjob = 0;
+            this.currentStage = 0;
             Sync();
         }
 
@@ -208,8 +210,8 @@ namespace Mirilix.Stapler.UI
             }
 
             // Snaps the bar to the previous target first, so an unfinished animation completes at
-            // once. The new animation then starts from there.
-            this.progressBar1.Value = (int)m_oProgressTarget;
+            // once. The new animation then starts from there. A target past Maximum is clamped.
+            this.progressBar1.Value = (int)Math.Min(m_oProgressTarget, this.progressBar1.Maximum);
             m_oProgressSource = this.progressBar1.Value;
             m_oProgressTarget = value;
             this.labelStep.Text = CleanName(m_oConverterName);

@@ -2,8 +2,7 @@
 // ("Stapler.exe ProcessBBPrint"). It serves the pipes BBPrintPipeOut<user> (written here) and
 // BBPrintPipeIn<user> (read here), spools each given file as a .psb with its .mxb job file,
 // announces each as "filename=<.mxb>" ended by a NUL (the next one once Stapler reports
-// "stapler idle", since Stapler's reader takes one message a read), prints every message that
-// comes back, and sends "quit" after the last "stapler idle" (unless --no-quit).
+// "stapler idle"), prints every message that comes back, and sends "quit" after the last "stapler idle" (unless --no-quit).
 //
 // Usage: mono PrinterDriver.exe [--no-quit] <output folder> <file>...
 using System;
