@@ -167,12 +167,11 @@ namespace Mirilix.Stapler.Data
                     int iNullCharIndex = sMessage.IndexOf( '\0' );
 
                     // If a null character was found, it means we reached the end of the string we were sent.
-                    // Each message up to a null character is delivered; the rest waits for more reads.
+                    // Each message up to a null character is delivered; text with no null character
+                    // yet waits for the next read, so senders must end each message with one.
                     while (iNullCharIndex > -1)
                     {
                         oReceived.Remove( 0, iNullCharIndex + 1 );
-                        // A message with no null character yet is kept until one arrives, so
-                        // senders must end each message with one.
                         m_oMessageReceivedDelegate( sMessage.Substring( 0, iNullCharIndex ) );
                         sMessage = oReceived.ToString( );
                         iNullCharIndex = sMessage.IndexOf( '\0' );
