@@ -18,7 +18,7 @@ using Xunit;
 namespace Mirilix.Stapler.Tests
 {
     /// <summary>
-    /// The modes that other programs start (jobs 12 to 16).
+    /// The modes that other programs start.
     /// </summary>
     public class CommandLineTests : StaplerTestBase
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace Mirilix.Stapler.Tests
 {
     /// <summary>
-    /// Stapling: the converters, the output files, progress and the pre-process errors (job 8).
+    /// Stapling: the converters, the output files, progress and the pre-process errors.
     /// </summary>
     public class ConversionTests : StaplerTestBase
     {

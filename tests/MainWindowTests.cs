@@ -15,7 +15,7 @@ using Xunit;
 namespace Mirilix.Stapler.Tests
 {
     /// <summary>
-    /// The main window, the wizard, the page setup screen and the options (jobs 4 to 7, 9 to 11, 16).
+    /// The main window, the wizard, the page setup screen and the options.
     /// </summary>
     public class MainWindowTests : StaplerTestBase
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Mirilix.Stapler.Tests
 {
     /// <summary>
-    /// The start, the licence check and the registry timings (jobs 1, 2, 3 and 17).
+    /// The start, the licence check and the registry timings.
     /// </summary>
     public class StartTests : StaplerTestBase
     {
