@@ -132,12 +132,9 @@ namespace Mirilix.Stapler
         {
             string strName;
 
-            NamedPipeClient.MessageReceivedDelegate dlgInputPipeMessageReceived;
-
             strName = "BBPrintPipeOut" + Environment.UserName;
             m_oPipeIn = new NamedPipeClient(strName, PipeDirection.In, m_iSleepInterval);
 
-            dlgInputPipeMessageReceived = new NamedPipeClient.MessageReceivedDelegate(InputPipeMessageReceived);
             m_oPipeIn.SetMessageReceivedDelegate(new NamedPipeClient.MessageReceivedDelegate(InputPipeMessageReceived));
 
             strName = "BBPrintPipeIn" + Environment.UserName;
@@ -734,10 +731,8 @@ namespace Mirilix.Stapler
         private static int GetMilliSecondsFromRegistry(string pName, int pDefault)
         {
             int registryValue = pDefault;
-            int defaultValue = pDefault;
 
-            IBBRegistryKey key = null;
-            key = BBRegistryFactory.GetRegistry().CurrentUser.CreateSubKey(
+            IBBRegistryKey key = BBRegistryFactory.GetRegistry().CurrentUser.CreateSubKey(
                 @"software\Mirilix Software\" + UtilitiesFactory.Worker.GetBrand().ProductYear + @"\Brewery\v45\Printer Driver");
 
             if (key != null)
@@ -746,7 +741,7 @@ namespace Mirilix.Stapler
 
                 if (string.IsNullOrEmpty(strRegValue))
                 {
-                    key.SetValue(pName, defaultValue.ToString());
+                    key.SetValue(pName, pDefault.ToString());
                 }
                 else
                 {
