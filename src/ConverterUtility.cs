@@ -412,7 +412,7 @@ namespace Mirilix.Stapler
             StaplerProgress progress = m_oProgress;
             try
             {
-                foreach (IJob job in state.pJobs)
+                foreach (IJob job in state.jobs)
                 {
                     if (m_bCancel)
                     {

@@ -13,25 +13,25 @@ namespace Mirilix.Stapler.Data
     /// </summary>
     internal static class JobSaver
     {
-        public static void SaveJobs(string filename, EventList<IJob> m_oJobs)
+        public static void SaveJobs(string filename, EventList<IJob> jobs)
         {
             // FileMode.Create truncates any existing file; other processes may still read it while
             // it is written.
             using (Stream st = File.Open(filename, FileMode.Create, FileAccess.Write, FileShare.Read))
             {
-                SaveJobs(st, m_oJobs);
+                SaveJobs(st, jobs);
             }
         }
-        public static void SaveJobs(Stream filename, EventList<IJob> m_oJobs)
+        public static void SaveJobs(Stream stream, EventList<IJob> jobs)
         {
             
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
             // The writer is disposed here but the stream is not closed, so the caller owns it.
-            using (XmlWriter writer = XmlWriter.Create(filename,settings))
+            using (XmlWriter writer = XmlWriter.Create(stream,settings))
             {
                 writer.WriteStartElement("Jobs");
-                foreach (IJob job in m_oJobs)
+                foreach (IJob job in jobs)
                 {
                     SaveJob(job, writer);
                 }
@@ -135,10 +135,10 @@ namespace Mirilix.Stapler.Data
                 return OpenJobs(st);
             }
         }
-        internal static List<IJob> OpenJobs(Stream filename)
+        internal static List<IJob> OpenJobs(Stream stream)
         {
             XmlDocument doc = new XmlDocument();
-            doc.Load(filename);
+            doc.Load(stream);
             List<IJob> ret = new List<IJob>();
             // Index 1 assumes the XML declaration is child 0 and the Jobs element child 1, as
             // XmlWriter writes them by default.

@@ -8,11 +8,11 @@ namespace Mirilix.Stapler.Data
     internal struct StaplerDaemonStruct
     {
         public Mirilix.Stapler.UI.StaplerForm stapler;
-        public EventList<IJob> pJobs;
-        public StaplerDaemonStruct(Mirilix.Stapler.UI.StaplerForm pStapler, EventList<IJob> pPJobs)
+        public EventList<IJob> jobs;
+        public StaplerDaemonStruct(Mirilix.Stapler.UI.StaplerForm pStapler, EventList<IJob> pJobs)
         {
             stapler = pStapler;
-            pJobs = pPJobs;
+            jobs = pJobs;
         }
     }
 }
