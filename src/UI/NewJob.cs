@@ -918,7 +918,7 @@ namespace Mirilix.Stapler.UI
                             string title = CoreLocStrings.StrTitleConfirmOverwrite;
                             var showAgainMsgBox = new BBMsgBoxShowAgain("Mirilix.Stapler.Properties.Resources", Assembly.GetExecutingAssembly(), null, title, null);
                             string message = string.Format(CoreLocStrings.StrWarnStaplerWizardOverwrite, Path.GetFileName(fileToOutput));
-                            DialogResult dr = ((BBMsgBox)showAgainMsgBox).MsgBox(this, message);
+                            DialogResult dr = showAgainMsgBox.MsgBox(this, message);
                             bool filesOverwrite = false;
 
                             // Ticking do-not-show-again stores "0" and stops checking the
