@@ -24,16 +24,16 @@ namespace Mirilix.Stapler.UI
         int totalStages;
         int currentStage;
 
-        float m_oProgressTarget;
-        float m_oProgressSource;
+        float m_fProgressTarget;
+        float m_fProgressSource;
 
-        private string m_oConverterName;
+        private string m_sConverterName;
         /// <summary>
         /// A large scale keeps the per-tick steps fine enough for the bar to move smoothly.
         /// </summary>
         private const int MAXBAR = 10000;
 
-        private bool m_oVisible;
+        private bool m_bVisible;
 
         private IContainer components;
         private ProgressBar progressBar1;
@@ -47,7 +47,7 @@ namespace Mirilix.Stapler.UI
             InitializeComponent();
             LocalizeTextContent();
             progressBar1.Maximum = MAXBAR;
-            m_oVisible = this.Visible;
+            m_bVisible = this.Visible;
         }
 
         public delegate void CancelHandler();
@@ -58,7 +58,7 @@ namespace Mirilix.Stapler.UI
         {
             get
             {
-                return m_oVisible;
+                return m_bVisible;
             }
         }
 
@@ -84,7 +84,7 @@ namespace Mirilix.Stapler.UI
             totalStages = 0;
             currentStage = 0;
 
-            m_oProgressSource = m_oProgressTarget = 0;
+            m_fProgressSource = m_fProgressTarget = 0;
         }
 
         internal void NextJob()
@@ -144,7 +144,7 @@ namespace Mirilix.Stapler.UI
                 currentSubjob++;
             }
 
-            m_oConverterName = converterName;
+            m_sConverterName = converterName;
 
             Sync();
         }
@@ -211,16 +211,16 @@ namespace Mirilix.Stapler.UI
 
             // Snaps the bar to the previous target first, so an unfinished animation completes at
             // once. The new animation then starts from there. A target past Maximum is clamped.
-            this.progressBar1.Value = (int)Math.Min(m_oProgressTarget, this.progressBar1.Maximum);
-            m_oProgressSource = this.progressBar1.Value;
-            m_oProgressTarget = value;
-            this.labelStep.Text = CleanName(m_oConverterName);
+            this.progressBar1.Value = (int)Math.Min(m_fProgressTarget, this.progressBar1.Maximum);
+            m_fProgressSource = this.progressBar1.Value;
+            m_fProgressTarget = value;
+            this.labelStep.Text = CleanName(m_sConverterName);
             
         }
 
-        private string CleanName(string ConverterName)
+        private string CleanName(string pConverterName)
         {
-            switch (ConverterName)
+            switch (pConverterName)
             {
                 case "AutoCAD.plugin":
                     return CoreLoc.Translated.StrCleanConverterAutoCAD;
@@ -256,7 +256,7 @@ namespace Mirilix.Stapler.UI
                     return CoreLoc.Translated.StrCleanConverterCopy;
 
                 default:
-                    return ConverterName;
+                    return pConverterName;
             }
         }
 
@@ -265,15 +265,15 @@ namespace Mirilix.Stapler.UI
             // Each tick covers 1/500 of the remaining gap, so the bar slows as it nears the target
             // and never quite reaches it. The next Sync snaps it. Overshoot past Maximum is
             // clamped.
-            float delta = (m_oProgressTarget - m_oProgressSource) / 500;
-            m_oProgressSource += delta;
-            if (m_oProgressSource > this.progressBar1.Maximum)
+            float delta = (m_fProgressTarget - m_fProgressSource) / 500;
+            m_fProgressSource += delta;
+            if (m_fProgressSource > this.progressBar1.Maximum)
             {
                 this.progressBar1.Value = this.progressBar1.Maximum;
             }
             else
             {
-                this.progressBar1.Value = (int)m_oProgressSource;
+                this.progressBar1.Value = (int)m_fProgressSource;
             }
         }
 
@@ -282,7 +282,7 @@ namespace Mirilix.Stapler.UI
         /// </summary>
         private void StaplerProgress_VisibleChanged(object sender, EventArgs e)
         {
-            m_oVisible = this.Visible;
+            m_bVisible = this.Visible;
             if (this.Visible)
             {
                 this.timer1.Start();

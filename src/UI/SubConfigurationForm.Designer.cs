@@ -109,9 +109,9 @@ namespace Mirilix.Stapler.UI
 		{
 			get
 			{
-				var pBlendModeItem = this.comboBoxBlendMode.SelectedItem as BlendModeItem;
-				if(pBlendModeItem != null)
-					return pBlendModeItem.BlendMode;
+				var blendModeItem = this.comboBoxBlendMode.SelectedItem as BlendModeItem;
+				if(blendModeItem != null)
+					return blendModeItem.BlendMode;
 
 				return ApBlendModeEnum.ApBlendModeMisc;
 			}
