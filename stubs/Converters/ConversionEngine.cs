@@ -1,7 +1,7 @@
 // Stand-in for the maker's conversion engine (Mirilix.Converters): picks a registered converter
 // factory by input type, output type and priority, runs its converters, and writes the job's PDFs
 // with PDFsharp. Images become one page each; file types that need a program this machine lacks
-// (Word, AutoCAD, PostScript, ...) get StandInConverterFactory, one page titled with the source.
+// (Word, AutoCAD, PostScript, ...) get one blank page titled with the source.
 using System;
 using System.Collections.Generic;
 using System.IO;
