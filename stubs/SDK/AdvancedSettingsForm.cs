@@ -55,7 +55,7 @@ namespace Mirilix.SDK.GUI
             }
             if (comboBoxResolution.SelectedItem != null)
             {
-                m_oDataHash.Set("ImageResDPI", (string)comboBoxResolution.SelectedItem);
+                m_oDataHash.Set("ImageResDPI", comboBoxResolution.SelectedItem);
             }
         }
     }
